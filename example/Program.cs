@@ -45,14 +45,15 @@ public static class Program
 	{
 		Console.WriteLine("> " + step);
 		string[] parts = step.Split('=');
+		GameObject clicked = GameObject.Find(step);
 		if (parts.Length == 2)
 		{
 			FieldInfo field = typeof(GameInfo).GetField(parts[0]);
 			field.SetValue(GameDataManager.gameInfo, Convert.ChangeType(parts[1], field.FieldType, CultureInfo.InvariantCulture));
 		}
-		else if (GameObject.Find(step))
+		else if (clicked)
 		{
-			GameObject.Find(step).SendMessage("OnClick");
+			clicked.SendMessage("OnClick");
 		}
 		else
 		{
