@@ -311,6 +311,7 @@ public class GameStartUI : MonoBehaviour
 	
 	void OnHeroBtnClick(GameObject button)
 	{
+		Global.StartUItime = (int)Time.time;
 		Application.LoadLevel(Global.hero_scene);
 	}
 	
@@ -324,7 +325,7 @@ public class GameStartUI : MonoBehaviour
 	
 	IEnumerator CDtime() {
 		
-		for (int i =Global.CountdownNum; i >= 0; i--) {
+		for (int i =Global.CountdownNum; i > 0; i--) {
 			Global.CountdownNum--;
 			yield return new WaitForSeconds(1);
 		}			

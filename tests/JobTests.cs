@@ -17,7 +17,8 @@ public class JobTests
 		GameDataManager.Freemun = 0;
 		GameDataManager.Rebornnum = 0;
 		Global.CountdownNum = Global.CountNum;
-		Global.StartUItime = (int)Time.time;
+		Time.time = 0;
+		Global.StartUItime = 0;
 		Time.timeScale = 1;
 		GameDataManager.Init();
 	}
@@ -185,6 +186,10 @@ public class JobTests
 		Assert.Equal(100 - 40 - 1 - 31, Global.CountdownNum);
 		Get("GameStartUI").GetComponent<GameStartUI>().CountZero();
 		Assert.Equal(Global.CountNum - 1, Global.CountdownNum);
+		// Only the 31 seconds in the Hero scene are taken off on the way back.
+		Click("heroBtn");
+		Program.Main(new string[] { "GameStart" });
+		Assert.Equal(Global.CountNum - 1 - 31 - 1 - 31, Global.CountdownNum);
 	}
 
 	[Fact]
