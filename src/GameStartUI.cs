@@ -125,7 +125,7 @@ public class GameStartUI : MonoBehaviour
 		UIEventListener.Get(targetBtn).onClick = OnTargetBtnClick;
 
         //抽奖箱                 
-        UIEventListener.Get(BoxBtn).onClick = OnBoxBtnBtnClick;
+        UIEventListener.Get(BoxBtn).onClick = OnBoxBtnClick;
 		
 		// Opens in the main state: main buttons shown, pre-fight panel hidden.
 		ShowCurUI(false);
@@ -133,10 +133,10 @@ public class GameStartUI : MonoBehaviour
 		startBtn.SetActive(true);				
 	}
 
-    void OnBoxBtnBtnClick(GameObject btn)
+    void OnBoxBtnClick(GameObject btn)
 	{
 		
-		PopWindowMgr.instance.ShowCheseWUI();
+		PopWindowMgr.instance.ShowChestUI();
 
 
 	}

@@ -41,7 +41,7 @@ public class PopWindowMgr : MonoBehaviour
 		ShowPopWnd(setMusicUI);
 	}
 
-	public void ShowCheseWUI()
+	public void ShowChestUI()
 	{
 		ShowPopWnd(chestUI);
 	}
