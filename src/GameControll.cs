@@ -11,9 +11,9 @@ public class GameControll : MonoBehaviour
 	/// </summary>
 	public bool Reborn()
 	{
-		if (GameDataManager.Freemun > 0)
+		if (GameDataManager.Freenum > 0)
 		{
-			GameDataManager.Freemun--;
+			GameDataManager.Freenum--;
 		}
 		else
 		{

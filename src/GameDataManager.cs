@@ -15,7 +15,7 @@ public class GameDataManager
 	/// <summary>
 	/// Free revives left today and paid revives this run.
 	/// </summary>
-	public static int Freemun;
+	public static int Freenum;
 	public static int Rebornnum;
 	/// <summary>
 	/// True while the first-play guidance runs; tishiyu is its step.

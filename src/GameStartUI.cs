@@ -96,7 +96,7 @@ public class GameStartUI : MonoBehaviour
 		string timestr = System.DateTime.Now.Date.ToString ("d");
 		if (!GameDataManager.getSaveData().getDayTimeMark.Equals(timestr)) {
 			PopWindowMgr.instance.ShowRewardUI();
-			GameDataManager.Freemun = 3;
+			GameDataManager.Freenum = 3;
 		}
 	}
 	

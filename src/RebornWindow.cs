@@ -29,7 +29,7 @@ public class RebornWindow : MonoBehaviour
 		}
 
 		// Once no free revives are left, the label shows the gold price instead.
-		if (GameDataManager.Freemun == 0) {
+		if (GameDataManager.Freenum == 0) {
 			Fhlabel.text = Global.reborn_gold.ToString();
 		}
 	}
@@ -42,7 +42,7 @@ public class RebornWindow : MonoBehaviour
 	{
 		if(gameControll != null && gameControll.Reborn())
 		{
-			if(GameDataManager.Freemun <= 0){
+			if(GameDataManager.Freenum <= 0){
 				if(GameDataManager.Rebornnum == 0){
 					Fhlabel.text = Global.reborn_gold.ToString();
 				}else if(GameDataManager.Rebornnum == 1){

@@ -14,7 +14,7 @@ public class JobTests
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		GameDataManager.gameInfo = null;
-		GameDataManager.Freemun = 0;
+		GameDataManager.Freenum = 0;
 		GameDataManager.Rebornnum = 0;
 		Global.CountdownNum = Global.CountNum;
 		Time.time = 0;
@@ -101,11 +101,11 @@ public class JobTests
 	{
 		Program.Main(new string[] { "GameStart" });
 		Assert.True(Shown("rewardUI"));
-		Assert.Equal(3, GameDataManager.Freemun);
-		GameDataManager.Freemun = 0;
+		Assert.Equal(3, GameDataManager.Freenum);
+		GameDataManager.Freenum = 0;
 		Program.Main(new string[] { "GameStart" });
 		Assert.False(Shown("rewardUI"));
-		Assert.Equal(0, GameDataManager.Freemun);
+		Assert.Equal(0, GameDataManager.Freenum);
 	}
 
 	[Fact]
@@ -225,11 +225,11 @@ public class JobTests
 	[Fact]
 	public void ReviveUsesAFreeReviveAndShowsTheNextPrice()
 	{
-		GameDataManager.Freemun = 1;
+		GameDataManager.Freenum = 1;
 		StartRun(0, 0);
 		Program.Main(new string[] { "Game", "rebornBtn" });
 		Assert.Equal(100, GameDataManager.gameInfo.life);
-		Assert.Equal(0, GameDataManager.Freemun);
+		Assert.Equal(0, GameDataManager.Freenum);
 		Assert.False(Shown("RebornWindow"));
 		Assert.Equal(Global.reborn_gold.ToString(), Text("Fhlabel"));
 	}
