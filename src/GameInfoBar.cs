@@ -57,10 +57,10 @@ public class GameInfoBar : MonoBehaviour
 	void Update ()
 	{		
 		// Life / maxlife; a maxlife of 0 gives NaN or infinity instead of a fill.
-		hp_bar.value = (float)GameDataManager.gameInfo.life / (float)GameDataManager.gameInfo.maxlife;
+		hp_bar.value = (float)GameDataManager.gameInfo.life / GameDataManager.gameInfo.maxlife;
 		// bosslife is used directly as the bar fill, so it is expected to be in 0..1.
 		boss_bar.value = GameDataManager.gameInfo.bosslife;
-		xp_bar.value = (float)GameDataManager.gameInfo.xpValue / (float)Global.xpFullValue;		
+		xp_bar.value = (float)GameDataManager.gameInfo.xpValue / Global.xpFullValue;		
 		// Integer division: shows how many full XP bars have been gathered, not the remainder.
 		xp_text.text = (GameDataManager.gameInfo.xpValue / Global.xpFullValue).ToString();
 		score_text.text = GameDataManager.gameInfo.score.ToString();		

@@ -46,7 +46,6 @@ public class GameStartUI : MonoBehaviour
 
 	UISprite start;
 	UISprite fight;
-	int time3;
 	
 	void  Awake()
 	{
@@ -73,8 +72,7 @@ public class GameStartUI : MonoBehaviour
 
 		// Countdown goes on across scene changes: the seconds spent away since StartUItime was set
 		// are taken off the stored CountdownNum.
-		time3 = (int)Time.time - Global.StartUItime;
-		Global.CountdownNum -= time3 ;
+		Global.CountdownNum -= (int)Time.time - Global.StartUItime;
 		if (Global.CountdownNum > 0) {
 			StartCoroutine (CDtime ());
 		}
