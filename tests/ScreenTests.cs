@@ -8,9 +8,9 @@ using Xunit;
 /// <summary>
 /// Each test plays the scenes as the host of example/ builds them, with its save in a new folder.
 /// </summary>
-public class JobTests
+public class ScreenTests
 {
-	public JobTests()
+	public ScreenTests()
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		GameDataManager.gameInfo = null;
@@ -20,6 +20,7 @@ public class JobTests
 		Time.time = 0;
 		Global.StartUItime = 0;
 		Time.timeScale = 1;
+		ConfigManager.InitAllData();
 		GameDataManager.Init();
 	}
 
